@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members beyond a parameterless constructor.
+/// </summary>
+public class ModelVO{
+
+	public ModelVO(){
+		
+	}
+	
+}

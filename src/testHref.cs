@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.UI.Extensions;
+
+public class testHref : MonoBehaviour
+{
+    public TextPic textPic;
+
+    void Awake()
+    {
+        textPic = GetComponent<TextPic>();
+    }
+
+    /// <summary>
+    /// Added on enable and removed on disable, so re-enabling never registers the listener twice.
+    /// </summary>
+    void OnEnable()
+    {
+        textPic.onHrefClick.AddListener(OnHrefClick);
+    }
+
+    void OnDisable()
+    {
+        textPic.onHrefClick.RemoveListener(OnHrefClick);
+    }
+
+    void OnHrefClick(string hrefName)
+    {
+        Debug.Log("Click on the " + hrefName);
+
+    }
+}
