@@ -21,6 +21,11 @@ public class AttackItem : ActionItem
         isAttacking = false;
     }
 
+    public override void OnAction()
+    {
+        StartCoroutine(Attack());
+    }
+
     protected virtual void OnTriggerEnter(Collider coll)
     {
         if (isAttacking && coll.gameObject.tag == "Enemy")

@@ -143,3 +143,10 @@ public class Buildable : Item
        
     }
 }
+
+public enum BUILDABLE_STATE
+{
+    OCCUPED,
+    FREE,
+    PLACED
+};

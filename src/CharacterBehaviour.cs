@@ -48,3 +48,11 @@ public class CharacterBehaviour : Behaviour
         body.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
     }
 }
+
+public enum CHARACTER_STATE
+{
+    IDLE,
+    RUN,
+    ANIM_ACTION,
+    DEAD
+};

@@ -67,3 +67,9 @@ public class Food : ActionItem
 	}
 
 }
+
+public enum COOKABLE_STATE
+{
+    RAW,
+    COOKED
+};

@@ -87,7 +87,7 @@ public class Hook : ActionItem
             body.isKinematic = false;
             body.useGravity = true;
             Vector3 dirForce;
-            if (CameraController.instance.currentCamMode == CameraMode.Third)
+            if (CameraController.instance.currentCamMode == CAMERA_MODE.THIRDPERSON)
                 dirForce = CameraController.instance.transform.forward;
             else
                 dirForce = PlayerBehaviour.instance.transform.forward;

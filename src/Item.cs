@@ -253,3 +253,10 @@ public class Item : Base
 		if(coll.collider.gameObject.tag == "BottomSea"){ Destroy(this.gameObject); }
 	}
 }
+
+public enum ITEM_STATE
+{
+    GROUND,
+    HAND,
+    INVENTORY
+};

@@ -31,7 +31,7 @@ public class MapController : MonoBehaviour
             {
                 Buildable newRaft = ItemHolder.instance.GetNewItem("Raft") as Buildable;
                 newRaft.SetThisAsASolidObject();
-                Vector3 size = newRaft.buildingCollider.size;
+                Vector3 size = ((BoxCollider)newRaft.buildingCollider).size;
                 // The water height is added to the spawn point's Y position, so it acts as an
                 // offset above that point, not as an absolute height.
                 newRaft.gameObject.transform.position = defaultSpawnPoint.position + new Vector3(i * size.x, waterHeight, j * size.z);

@@ -80,3 +80,8 @@ public class MusicController : MonoBehaviour
             PlayRandom(id);
     }
 }
+
+public enum MUSIC_STATE
+{
+    MENU
+};

@@ -10,9 +10,9 @@ public class NewGamePopUp : PopUp
     public void CreateGame()
     {
         info.text = string.Empty;
-        // CreateNewSave runs before the empty check, so it also gets an empty name. Its false
-        // result is shown as "Save already exists" only when the text is not empty.
-        if (SaveGameManager.instance.CreateNewSave(input.text) && input.text != string.Empty)
+        // An empty name is refused before CreateNewSave, so no save is made under it. A false
+        // result of CreateNewSave means the name is taken.
+        if (input.text != string.Empty && SaveGameManager.instance.CreateNewSave(input.text))
         {
             input.text = "NAME";
             GameController.instance.StartNewGame();

@@ -118,6 +118,7 @@ public class SlotManager : MonoBehaviour
     }
     public void CloseInventory()
     {
+        isOpen = false;
         MVCEngine.popManager.hidePopUp("InventoryPopUp");
     }
 
