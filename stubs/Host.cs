@@ -46,7 +46,6 @@ namespace UnityEngine
         public static IEnumerable<GameObject> Objects() { return Engine.objects.Where(o => !o.destroyed).ToList(); }
         public static IEnumerable<KeyValuePair<string, Color>> Labels() { return GUI.labels; }
 
-        public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
         public static void Key(KeyCode key) { Input.keysDown.Add(key); }
 
         // The pointer: held down it is also touch 0.

@@ -16,7 +16,6 @@ namespace UnityEngine
     }
 
     public enum KeyCode { None = 0, Escape = 27, I = 105 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
     public enum TextAnchor { UpperLeft }
 
@@ -40,8 +39,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; internal set; } = 1920;
-        public static int height { get; internal set; } = 1080;
+        public static int width { get { return 1920; } }
+        public static int height { get { return 1080; } }
     }
 
     public static class Cursor
@@ -169,12 +168,10 @@ namespace UnityEngine
         public Material(string contents) { name = contents; }
         public Material(Material source) { name = source.name; color = source.color; textures = new Dictionary<string, Texture>(source.textures); }
         public void SetTexture(string name, Texture value) { textures[name] = value; }
-        public Texture GetTexture(string name) { return textures.TryGetValue(name, out Texture t) ? t : null; }
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material sharedMaterial;
         [NonSerialized] bool instanced;
 
@@ -206,14 +203,14 @@ namespace UnityEngine
 
     public class LineRenderer : Renderer
     {
-        public Vector3[] positions = new Vector3[2];
+        Vector3[] positions = new Vector3[2];
         public void SetPosition(int index, Vector3 position) { positions[index] = position; }
     }
 
     public class Animator : Behaviour
     {
-        public Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        public string lastTrigger;
+        Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        string lastTrigger;
         public void SetBool(string name, bool value) { bools[name] = value; }
         public void SetTrigger(string name) { lastTrigger = name; }
     }

@@ -57,10 +57,9 @@ namespace UnityEngine.EventSystems
         public GameObject gameObject;
     }
 
-    public interface IEventSystemHandler { }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
 
     public enum EventTriggerType { PointerDown = 2, PointerUp = 3 }
 
@@ -123,7 +122,6 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        public bool raycastTarget = true;
     }
 
     public class Image : Graphic
@@ -166,7 +164,7 @@ namespace UnityEngine.UI
         public void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
             foreach (Graphic g in GetComponentsInChildren<Graphic>().Reverse())
-                if (g.enabled && g.raycastTarget && ((RectTransform)g.transform).Holds(eventData.position))
+                if (g.enabled && ((RectTransform)g.transform).Holds(eventData.position))
                     resultAppendList.Add(new RaycastResult { gameObject = g.gameObject });
         }
     }

@@ -26,7 +26,7 @@ public class MiscTests : GameTest
     public void AMenuClipPlaysAndAnotherWhenItEnds()
     {
         Assert.Contains("Playing MenuMusic", output.ToString());
-        Assert.Equal(1, Run("frames 2999").Split("Playing").Length);
+        Assert.DoesNotContain("Playing", Run("frames 2999"));
         Assert.Equal(2, Run("frames 3001").Split("Playing").Length);
     }
 
