@@ -146,7 +146,8 @@ namespace Example
 
         // --- the game scene ----------------------------------------------------------------------
 
-        // One catalogue item: a body, a ground box and a floating (hand) box, a mesh, the recipe.
+        // One catalogue item: a body, a ground box and a floating (hand) box, a mesh, the recipe
+        // ("WoodPile:2 Plastic:1").
         static T Item<T>(Transform holder, string name, string recipe, Action<T> set = null) where T : Item
         {
             GameObject go = Obj(name, holder, holder.childCount * 20);
@@ -158,8 +159,8 @@ namespace Example
             item.body = Body(go, true);
             item.isCraftable = recipe != null;
             string[] parts = (recipe ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            item.craftingItemNames = parts.Select(p => p.Split('x')[0]).ToArray();
-            item.craftingItemAmount = parts.Select(p => int.Parse(p.Split('x')[1])).ToArray();
+            item.craftingItemNames = parts.Select(p => p.Split(':')[0]).ToArray();
+            item.craftingItemAmount = parts.Select(p => int.Parse(p.Split(':')[1])).ToArray();
             MeshRenderer mesh = go.AddComponent<MeshRenderer>();
             mesh.sharedMaterial = new Material(name);
             if (item is ActionItem a)
@@ -231,32 +232,32 @@ namespace Example
                 f.cookedTexture = new Texture { name = "CookedFish" };
                 f.cookingTime = 5;
             });
-            Buildable raft = Part<Buildable>(holder, "Raft", "WoodPilex2", new Vector3(0, -0.25f, 0), new Vector3(2, 0.4f, 2), b =>
+            Buildable raft = Part<Buildable>(holder, "Raft", "WoodPile:2", new Vector3(0, -0.25f, 0), new Vector3(2, 0.4f, 2), b =>
             {
                 b.canBuildOnTop = true;
                 b.canHaveItemOnTop = true;
             });
-            Part<Fillar>(holder, "Fillar", "WoodPilex2", new Vector3(0, 1, 0), new Vector3(0.4f, 2, 0.4f), f =>
+            Part<Fillar>(holder, "Fillar", "WoodPile:2", new Vector3(0, 1, 0), new Vector3(0.4f, 2, 0.4f), f =>
             {
                 f.needBase = true;
                 f.collidersToActiveOnBuild = Obj("BuildColliders", f.transform).transform;
                 Box(Obj("Top", f.collidersToActiveOnBuild, 0, 2), Vector3.zero, new Vector3(1, 0.1f, 1), false).enabled = false;
             });
-            Part<CampFire>(holder, "CampFire", "WoodPilex1 Plasticx1", new Vector3(0, 0.25f, 0), new Vector3(1, 0.5f, 1), c =>
+            Part<CampFire>(holder, "CampFire", "WoodPile:1 Plastic:1", new Vector3(0, 0.25f, 0), new Vector3(1, 0.5f, 1), c =>
             {
                 c.shouldStick = false;
                 c.firePower = 1;
                 c.placeForItem = Obj("PlaceForItem", c.transform, 0, 0.6f).transform;
             });
-            Item<BuildingHammer>(holder, "Hammer", "WoodPilex1 Plasticx1", h => h.buildingObjectPrefab = raft);
-            Item<Crowbar>(holder, "Crowbar", "WoodPilex1 Plasticx2");
-            Item<Cup>(holder, "Cup", "Plasticx1", c => { c.itemEmptyImage = c.itemImage; c.itemFullImage = Art("FullCup"); });
-            Item<FishingRod>(holder, "FishingRod", "WoodPilex1 Plasticx1");
-            Item<AttackItem>(holder, "Spear", "WoodPilex2 Plasticx1", a => { a.attackDamage = 10; a.GetComponents<BoxCollider>()[0].isTrigger = true; });
-            Hook hook = Item<Hook>(holder, "Hook", "WoodPilex1 Plasticx1", h =>
+            Item<BuildingHammer>(holder, "Hammer", "WoodPile:1 Plastic:1", h => h.buildingObjectPrefab = raft);
+            Item<Crowbar>(holder, "Crowbar", "WoodPile:1 Plastic:2");
+            Item<Cup>(holder, "Cup", "Plastic:1", c => { c.itemEmptyImage = c.itemImage; c.itemFullImage = Art("FullCup"); });
+            Item<FishingRod>(holder, "FishingRod", "WoodPile:1 Plastic:1");
+            Item<AttackItem>(holder, "Spear", "WoodPile:2 Plastic:1", a => { a.attackDamage = 10; a.groundCollider.isTrigger = true; });
+            Hook hook = Item<Hook>(holder, "Hook", "WoodPile:1 Plastic:1", h =>
             {
                 h.body.mass = 20;
-                h.GetComponents<BoxCollider>()[0].isTrigger = true;
+                h.groundCollider.isTrigger = true;
                 h.lineRenderer = h.gameObject.AddComponent<LineRenderer>();
             });
             holder.gameObject.With<ItemHolder>(i => i.items = holder.GetComponentsInChildren<Item>(true).Where(x => x.transform.parent == holder).ToArray());
@@ -366,25 +367,11 @@ namespace Example
             Click("InventoryButton", mobile.transform, 1800, 1000, slotManager.OpenInventory);
             Click("CameraButton", mobile.transform, 1800, 900, cameraController.ChangeCameraMode);
             GameObject craftList = UI("CraftList", inventoryPanel.transform, 200, 540, 300, 900);
-            GameObject craftRow = UI("CraftRow", craftList.transform, 0, 400, 280, 60);
-            craftRow.With<ScrollItem>(s =>
-            {
-                s.img = Picture("Icon", craftRow.transform, -100, 0, empty, 50);
-                s.itemName = Label("Name", craftRow.transform, 40, 0, "");
-                craftRow.AddComponent<Button>().onClick.AddListener(s.SelectItem);
-            });
-            craftList.With<CraftableItemsUI>(c => c.item = craftRow);
+            craftList.With<CraftableItemsUI>(c => c.item = Row<ScrollItem>("CraftRow", craftList.transform, empty).gameObject);
 
             // Building: the part rows, and rotation.
             GameObject buildList = UI("BuildList", buildingPanel.transform, 200, 540, 300, 600);
-            GameObject buildRow = UI("BuildRow", buildList.transform, 0, 200, 280, 60);
-            buildRow.With<ScrollItemBuildable>(s =>
-            {
-                s.img = Picture("Icon", buildRow.transform, -100, 0, empty, 50);
-                s.itemName = Label("Name", buildRow.transform, 40, 0, "");
-                buildRow.AddComponent<Button>().onClick.AddListener(s.SelectItem);
-            });
-            buildList.With<BuildingInfoPanel>(b => { b.emptyImage = empty; b.uiItemPrefab = buildRow.GetComponent<ScrollItemBuildable>(); });
+            buildList.With<BuildingInfoPanel>(b => { b.emptyImage = empty; b.uiItemPrefab = Row<ScrollItemBuildable>("BuildRow", buildList.transform, empty); });
             Click("RotateLeftButton", buildingPanel.transform, 1300, 80, build.RotateLeft);
             Click("RotateRightButton", buildingPanel.transform, 1500, 80, build.RotateRight);
 
@@ -458,6 +445,17 @@ namespace Example
             Click("ContinueButton", pausePanel.transform, 960, 600, pause.Continue);
             Click("MenuButton", pausePanel.transform, 960, 500, pause.Menu);
             Click("DeadMenuButton", deadPanel.transform, 960, 500, dead.Menu);
+        }
+
+        // A list row template: its picture and name, and a button that selects it.
+        static T Row<T>(string name, Transform list, Sprite empty) where T : ScrollItem
+        {
+            GameObject row = UI(name, list, 0, 400, 280, 60);
+            T item = row.AddComponent<T>();
+            item.img = Picture("Icon", row.transform, -100, 0, empty, 50);
+            item.itemName = Label("Name", row.transform, 40, 0, "");
+            row.AddComponent<Button>().onClick.AddListener(item.SelectItem);
+            return item;
         }
 
         static T View<T>(GameObject engine, GameObject panel) where T : MonoBehaviour

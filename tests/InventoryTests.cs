@@ -76,6 +76,8 @@ public class InventoryTests : GameTest
         Assert.Equal("Plastic", Bag.GetItem(0, 1).itemName);
         Assert.Equal(1, Bag.GetItem(0, 1).stackAmount);
         Assert.Contains("CraftButton: button (off)", Run("look"));
+        Assert.Contains("Showing: GameView, BuildingPopUp\n", Run("click CloseInventoryButton", "look"));
+        Assert.Contains("InventoryPopUp", Run("click InventoryButton", "look"));
     }
 
     [Fact]

@@ -3,6 +3,8 @@ using System.Linq;
 using Example;
 using SimpleJSON;
 using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.UI.Extensions;
 using Xunit;
 
 public class MiscTests : GameTest
@@ -93,6 +95,10 @@ public class MiscTests : GameTest
         CharacterModelData characters = (CharacterModelData)MVCEngine.modelManager.getModel(CharacterModel.NAME).GetData();
         Assert.False(characters.characters[VariableLibary.CHARACTER_NAMES.NINJA].prefab.activeSelf);
         Assert.Equal(2, characters.characters.Count);
+
+        Accordion accordion = new GameObject("Accordion").AddComponent<Accordion>();
+        Assert.NotNull(accordion.GetComponent<VerticalLayoutGroup>());
+        Assert.Equal(0.3f, accordion.transitionDuration);
 
         Assert.Contains("Click on the Credits", Run("click LinkText"));
         Assert.Contains("OpenURL: fb://page/000000000000000", Run("click FacebookButton"));
