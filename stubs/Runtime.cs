@@ -15,8 +15,8 @@ namespace UnityEngine
         public static float fixedDeltaTime = 0.02f;
     }
 
-    public enum KeyCode { None = 0, Escape = 27, I = 105 }
-    public enum ThreadPriority { Low = 0, BelowNormal = 1, Normal = 2, High = 4 }
+    public enum KeyCode { Escape = 27, I = 105 }
+    public enum ThreadPriority { Low = 0 }
     public enum TextAnchor { UpperLeft }
 
     public struct Touch
