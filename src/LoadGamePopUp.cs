@@ -51,8 +51,7 @@ public class LoadGamePopUp : PopUp
 
     public void SelectSave(string s)
     {
-        // Only the earlier row is deselected, and only if it still exists. Rows for removed saves
-        // are kept as null entries.
+        // Only the earlier row is deselected, and only if it still exists.
         if (currentSelected != s && currentSelected != "empty" && createdSaveInfoPrefab.ContainsKey(currentSelected) && createdSaveInfoPrefab[currentSelected] != null)
             createdSaveInfoPrefab[currentSelected].GetComponent<ScrollSave>().Deselect();
         currentSelected = s;
@@ -80,14 +79,16 @@ public class LoadGamePopUp : PopUp
                 createdSaveInfoPrefab.Add(SaveGameManager.instance.availableSaves[i], go);
             }
         }
-        // Loops over a copy because entries are assigned during the loop. The key stays with a
-        // null value, so the add step above won't remake the row.
+        // Loops over a copy because entries are removed during the loop, as DeleteSave does, so
+        // the add step above remakes the row of a save made again under that name.
         foreach (KeyValuePair<string, GameObject> kvp in new List<KeyValuePair<string, GameObject>>(createdSaveInfoPrefab))
         {
             if (!SaveGameManager.instance.availableSaves.Contains(kvp.Key))
             {
                 Destroy(kvp.Value);
-                createdSaveInfoPrefab[kvp.Key] = null;
+                createdSaveInfoPrefab.Remove(kvp.Key);
+                if (currentSelected == kvp.Key)
+                    SelectSave("empty");
             }
         }
     }

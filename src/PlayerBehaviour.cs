@@ -190,7 +190,7 @@ public class PlayerBehaviour : CharacterBehaviour
         node["PlayerHP"] = HP.ToString();
         node["PlayerHunger"] = hunger.ToString(CultureInfo.InvariantCulture);
         node["PlayerThirst"] = thirst.ToString(CultureInfo.InvariantCulture);
-        node["PlayerPosition"] = transform.position.ToString();
+        node["PlayerPosition"] = transform.position.ToString("G4");
     }
 
     public override void Deserialize(JSONNode data)

@@ -382,11 +382,20 @@ namespace UnityEngine
         static void RunStarts()
         {
             foreach (MonoBehaviour mb in Behaviours())
-                if (!mb.destroyed && !mb.started && mb.awoken && mb.m_Enabled && mb.gameObject.activeInHierarchy)
+                if (!mb.destroyed && !mb.started && mb.awoken && mb.m_Enabled && mb.gameObject.activeInHierarchy && !Pending(mb))
                 {
                     mb.started = true;
                     Call(mb, "Start");
                 }
+        }
+
+        // An object destroyed before its first frame never gets Start.
+        static bool Pending(MonoBehaviour mb)
+        {
+            if (pendingDestroy.Contains(mb)) return true;
+            for (Transform t = mb.transform; t != null; t = t.parent)
+                if (pendingDestroy.Contains(t.gameObject)) return true;
+            return false;
         }
 
         internal static void Frame()

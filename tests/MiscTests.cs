@@ -62,6 +62,7 @@ public class MiscTests : GameTest
         Assert.True(player.SetPlayerData("{\"name\":\"A\",\"money\":5,\"level\":2}"));
         Assert.False(player.SetPlayerData("{}"));
         Assert.False(player.SetPlayerData(""));
+        Assert.False(player.SetPlayerData("5"));
         Assert.Equal("A", player.GetPlayerName());
         Assert.Equal(5, player.GetPlayerMoney());
         Assert.Equal(2, player.GetPlayerLevel());

@@ -60,7 +60,7 @@ public class SaveTests : GameTest
         part.SetThisAsASolidObject();
         Player.HP = 60;
         Player.hunger = 40.5f;
-        Player.transform.position = new Vector3(1, 0, 0.5f);
+        Player.transform.position = new Vector3(1.26f, 0, 0.33f);
         Run("key Escape", "click MenuButton");
         Player.HP = 100;
         Inventory.instance.Initialize();
@@ -72,11 +72,37 @@ public class SaveTests : GameTest
         Assert.Contains(Parts(), p => p.itemName == "Fillar" && p.transform.position == new Vector3(0, 0, 3));
         Assert.Equal(60, Player.HP);
         Assert.Equal(40.5f, Player.hunger, 2);
-        Assert.Equal(new Vector3(1, 0, 0.5f), Player.transform.position);
+        Assert.Equal(new Vector3(1.26f, 0, 0.33f), Player.transform.position);
         Assert.Equal("WoodPile", Inventory.instance.GetItem(0, 0).itemName);
         Assert.Equal(2, Inventory.instance.GetItem(0, 0).stackAmount);
         Assert.Equal("Cup", Inventory.instance.GetItem(0, 1).itemName);
         Assert.Contains("Count0_0: \"2\"", Run("look"));
+    }
+
+    [Fact]
+    public void APartBuiltAfterALoadComesBackAtTheNextLoad()
+    {
+        NewGame("Alpha");
+        Run("key Escape", "click MenuButton", "click LoadGameButton", "click SaveRow(Clone)", "click LoadButton", "frames 1");
+        Buildable part = (Buildable)ItemHolder.instance.GetNewItem("Fillar");
+        part.transform.position = new Vector3(0, 0, 3);
+        part.SetThisAsASolidObject();
+        Run("key Escape", "click MenuButton", "click LoadGameButton", "click SaveRow(Clone)", "click LoadButton", "frames 1");
+        Assert.Equal(5, Parts().Length);
+        Assert.Contains(Parts(), p => p.itemName == "Fillar");
+    }
+
+    [Fact]
+    public void ASaveLostToDeathLeavesTheListAndItsNameCanBeTakenAgain()
+    {
+        NewGame("Alpha");
+        Run("key Escape", "click MenuButton", "click LoadGameButton", "click SaveRow(Clone)", "click LoadButton");
+        Player.TakeDamage(100);
+        string look = Run("click DeadMenuButton", "click LoadGameButton", "frames 1", "look");
+        Assert.Contains("LoadButton: button (off)", look);
+        Assert.DoesNotContain("SaveName", look);
+        NewGame("Alpha");
+        Assert.Contains("SaveName: \"Alpha\"", Run("key Escape", "click MenuButton", "click LoadGameButton", "look"));
     }
 
     [Fact]
