@@ -20,7 +20,8 @@ public class BuildingHammer : ActionItem
 
     /// <summary>
     /// Setting PLACED only takes effect from FREE, so the check after it tells whether placement
-    /// really happened; on success a fresh ghost is spawned for the next placement.
+    /// really happened; on success the materials are taken and a fresh ghost is spawned for the
+    /// next placement.
     /// </summary>
     void Place()
     {
@@ -28,6 +29,7 @@ public class BuildingHammer : ActionItem
        
         if (currentBuildingObject.currentState == BUILDABLE_STATE.PLACED)
         {
+            Inventory.instance.Craft(buildingObjectPrefab.itemName,false);
             currentBuildingObject = null;
             SaveGameManager.instance.Save();
             OnActive();
@@ -72,9 +74,7 @@ public class BuildingHammer : ActionItem
 
         if (Inventory.instance.HasEnoughItemToCraft(req))
         {
-            // Materials are consumed before Place, so if the ghost is not FREE they are spent and
-            // nothing is placed.
-            Inventory.instance.Craft(buildingObjectPrefab.itemName,false);
+            // Place takes the materials only when the ghost was FREE and the part is placed.
             Place();
         }
         else

@@ -67,7 +67,8 @@ public class Hook : ActionItem
                 CameraController.instance.UpdateView();
 
                 // Every child tagged Item was hooked on the way and goes into the inventory.
-                for (int i = 0; i < transform.childCount; i++)
+                // From the last child down, as each one that takes a new cell leaves the hook.
+                for (int i = transform.childCount - 1; i >= 0; i--)
                 {
                     if (transform.GetChild(i).tag == "Item")
                         Inventory.instance.AddItemToInventory(transform.GetChild(i).GetComponent<Item>());

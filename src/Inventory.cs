@@ -58,17 +58,17 @@ public class Inventory : Serializable
     }
 
     /// <summary>
-    /// Stacks the item onto a cell of the same name when that stack has room, and the picked
-    /// object goes; else it fills the first empty cell, column by column. A full grid leaves the
+    /// Stacks the item's whole stack onto a cell of the same name when that stack has room for it,
+    /// and the picked object goes; else it fills the first empty cell, column by column. A full grid leaves the
     /// item where it is.
     /// </summary>
     public void AddItemToInventory(Item item)
     {
         foreach (Item cell in items)
         {
-            if (cell.itemName == item.itemName && cell.CanStack())
+            if (cell.itemName == item.itemName && cell.CanStack() && cell.stackAmount + item.stackAmount <= cell.MAX_STACK_AMOUNT)
             {
-                cell.AddToStack();
+                cell.stackAmount += item.stackAmount;
                 Destroy(item.gameObject);
                 SlotManager.instance.UpdateSlots();
                 return;

@@ -12,10 +12,11 @@ public class InventoryPopUp : PopUp
         craftingInfoPanel = mainObjectView.GetComponent<CraftingInfoPanel>();
         craftingInfoPanel.InitializePanel();
         Cursor.visible = true;
+        SlotManager.instance.isOpen = true;
     }
 
     protected override void onHide()
     {
-
+        SlotManager.instance.isOpen = false;
     }
 }

@@ -16,8 +16,8 @@ public class OnWaterItem : ActionItem
 		set{
 			base.itemState = value;
 
-			// Runs after the base setter and turns its gravity back off. Integer Random.Range
-			// excludes the max, so the drift speed is always 1 along -z.
+			// Runs after the base setter and turns its gravity back off. The drift speed is 1 to 2
+			// along -z.
 			if(value == ITEM_STATE.GROUND && !wasPicked){ // If it was on the ground
 				body.useGravity = false;
 				// turn off this
@@ -27,7 +27,7 @@ public class OnWaterItem : ActionItem
 				handCollider.enabled = true;
 
 				// Set movement for an item
-				body.velocity = -Vector3.forward * (float)Random.Range(1, 2);
+				body.velocity = -Vector3.forward * Random.Range(1f, 2f);
 
 	
 			}else if(value == ITEM_STATE.GROUND && wasPicked){

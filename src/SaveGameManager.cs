@@ -163,8 +163,9 @@ public class SaveGameManager : MonoBehaviour
 
             count++;
             k.uniqueID = RandomUniqueID(size);
-            // Each clash makes the next id one glyph longer, so repeated draws widen the id space.
-            while (serializableObjects.ContainsKey(k.uniqueID))
+            // Each clash, or a draw of the placeholder "id" itself, makes the next id one glyph
+            // longer, so repeated draws widen the id space.
+            while (serializableObjects.ContainsKey(k.uniqueID) || k.uniqueID == "id")
             {
                 size++;
                 k.uniqueID = RandomUniqueID(size);

@@ -118,7 +118,6 @@ public class SlotManager : MonoBehaviour
     }
     public void CloseInventory()
     {
-        isOpen = false;
         MVCEngine.popManager.hidePopUp("InventoryPopUp");
     }
 

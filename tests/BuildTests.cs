@@ -42,6 +42,11 @@ public class BuildTests : GameTest
         Assert.Equal(new Vector3(-2, 0, 0), Ghost().transform.position);
         Assert.Equal(BUILDABLE_STATE.OCCUPED, Ghost().currentState);
         Assert.Equal(Color.red, Ghost().buildingMesh.material.color);
+        Give("WoodPile");
+        Give("WoodPile");
+        Run("down ActionButton", "up", "frames 2");
+        Assert.Equal(5, Parts().Length);
+        Assert.Equal(2, Inventory.instance.GetItem(0, 1).stackAmount);
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -16,13 +17,19 @@ public class HookTests : GameTest
         Assert.Equal(Vector3.zero, hook.body.velocity);
         Assert.DoesNotContain("Crosshair", Run("look"));
 
-        Item wood = ItemHolder.instance.GetNewItem("WoodPile");
-        wood.transform.position = hook.transform.position;
-        wood.itemState = ITEM_STATE.GROUND;
+        Give("WoodPile");
+        foreach (string name in new[] { "WoodPile", "Plastic", "Cup" })
+        {
+            Item caught = ItemHolder.instance.GetNewItem(name);
+            caught.stackAmount = 3;
+            caught.transform.position = hook.transform.position;
+            caught.itemState = ITEM_STATE.GROUND;
+        }
         Run("frames 2");
-        Assert.Same(hook.transform, wood.transform.parent);
+        Assert.Equal(3, hook.transform.childCount);
         Run("down ActionButton", "frames 60", "up");
-        Assert.Equal("WoodPile", Inventory.instance.GetItem(0, 1).itemName);
+        Assert.Equal(4, Inventory.instance.GetItem(0, 1).stackAmount);
+        Assert.Equal(new[] { "Cup", "Plastic" }, new[] { Inventory.instance.GetItem(0, 2).itemName, Inventory.instance.GetItem(0, 3).itemName }.OrderBy(n => n));
         Assert.Same(CameraController.instance.cameraHand, hook.transform.parent);
     }
 }

@@ -23,6 +23,7 @@ public class PlayTests : GameTest
         Assert.Contains("CommunicatText: \"Hello\"", Run("frames 220", "look"));
         Assert.DoesNotContain("CommunicatText", Run("frames 60", "look"));
         Assert.Contains("Showing: GameView, InventoryPopUp", Run("key I", "look"));
+        Assert.DoesNotContain("InventoryPopUp", Run("click InventoryButton", "look"));
     }
 
     [Fact]
@@ -94,7 +95,7 @@ public class PlayTests : GameTest
         Vector3 start = floating[0].transform.position;
         Assert.Contains(floating[0].itemName, new[] { "WoodPile", "Plastic" });
         Run("frames 50");
-        Assert.Equal(start.z - 1, floating[0].transform.position.z, 2);
+        Assert.InRange(start.z - floating[0].transform.position.z, 1, 2);
         Player.transform.position = floating[0].transform.position;
         Run("frames 1");
         Assert.Equal(floating[0].itemName, Inventory.instance.GetItem(0, 0).itemName);
@@ -102,6 +103,11 @@ public class PlayTests : GameTest
         Run("down Slot0_" + Enumerable.Range(0, 5).First(y => Inventory.instance.GetItem(0, y).itemName == "WoodPile"), "up");
         Assert.Equal("WoodPile", Player.currentItem.itemName);
         Assert.Equal(0.5f, Player.currentItem.transform.localScale.x, 3);
+        WaterItemSpawner.instance.timeBeetwenSpawn = 0.02f;
+        Run("frames 220");
+        float[] speeds = WaterItemSpawner.instance.GetComponentsInChildren<Item>().Select(i => -i.body.velocity.z).ToArray();
+        Assert.All(speeds, s => Assert.InRange(s, 1, 2));
+        Assert.True(speeds.Distinct().Count() > 1);
         Run("frames 200", "key Escape", "click MenuButton", "frames 1");
         Assert.Equal(0, WaterItemSpawner.instance.transform.childCount);
     }

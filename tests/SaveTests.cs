@@ -49,6 +49,19 @@ public class SaveTests : GameTest
     }
 
     [Fact]
+    public void AGeneratedIdIsNeverThePlaceholder()
+    {
+        Serializable part = new GameObject("Part").AddComponent<Serializable>();
+        part.shouldSerialize = true;
+        for (int i = 0; i < 20000; i++)
+        {
+            part.uniqueID = "id";
+            SaveGameManager.instance.AddSerializableObject(part);
+            Assert.NotEqual("id", part.uniqueID);
+        }
+    }
+
+    [Fact]
     public void LoadPutsBackThePartsThePlayerAndTheInventory()
     {
         NewGame("Alpha");
