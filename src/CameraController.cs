@@ -61,20 +61,15 @@ public class CameraController : MonoBehaviour
     }
     public void UpdateCameraOptions()
     {
-        // On first run the defaults are stored but not applied, so the field values stay in use
-        // for this session.
+        // On first run the defaults are stored, then applied as on any other run.
         if (!PlayerPrefs.HasKey("Sx"))
         {
             PlayerPrefs.SetFloat("Sx", 80);
             PlayerPrefs.SetFloat("Sy", 72);
            
         }
-        else
-        {
-            rotationSpeedX = PlayerPrefs.GetFloat("Sx");
-            rotationSpeedY = PlayerPrefs.GetFloat("Sy");
-
-        }
+        rotationSpeedX = PlayerPrefs.GetFloat("Sx");
+        rotationSpeedY = PlayerPrefs.GetFloat("Sy");
     }
 	// Use this for initialization
 	void Start () {
@@ -98,12 +93,12 @@ public class CameraController : MonoBehaviour
             if ((int)currentCamMode == (int)CAMERA_MODE.FPS)
             {
                 float dy = PlayerBehaviour.instance.rotationJoyistic.vertical;
-                // The vertical stick scales by rotationSpeedX and the horizontal by
-                // rotationSpeedY. The 0.02 factor matches the default physics step.
-                y -= dy * rotationSpeedX * 0.02f;
+                // The vertical stick scales by rotationSpeedY and the horizontal by
+                // rotationSpeedX. The 0.02 factor matches the default physics step.
+                y -= dy * rotationSpeedY * 0.02f;
                 
                 float xx = PlayerBehaviour.instance.rotationJoyistic.horizontal;
-                x += xx * rotationSpeedY * 0.02f;
+                x += xx * rotationSpeedX * 0.02f;
 
                 // Pitch is held between -90 and 60 degrees. Yaw is left unbounded.
                 y = ClampAngle(y, yMinLimit, yMaxLimit);

@@ -25,7 +25,6 @@ public class FPS : MonoBehaviour
         style.fontSize = h * 2 / 100;
         float msec = deltaTime * 1000.0f;
         float fps = 1.0f / deltaTime;
-        // At exactly 25 fps no branch matches, so the style keeps its default text colour.
         if (fps > 40)
         {
             style.normal.textColor = Color.green;
@@ -34,7 +33,7 @@ public class FPS : MonoBehaviour
         {
             style.normal.textColor = Color.yellow;
         }
-        else if (fps < 25)
+        else
         {
             style.normal.textColor = Color.red;
         }
@@ -45,8 +44,8 @@ public class FPS : MonoBehaviour
     void Update()
     {
         // Exponential smoothing with weight 0.1: each frame moves the average a tenth of the way
-        // toward the latest frame time.
-        deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
+        // toward the latest frame time, which goes on while time stands still.
+        deltaTime += (Time.unscaledDeltaTime - deltaTime) * 0.1f;
     }
 
     public void Quit()

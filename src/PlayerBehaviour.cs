@@ -70,6 +70,7 @@ public class PlayerBehaviour : CharacterBehaviour
             return;
 
         HP = System.Math.Max(HP - amount, 0);
+        CameraController.instance.Shake(10);
         GameView.instance.UpdateView();
         if (HP == 0)
         {

@@ -11,6 +11,7 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float deltaTime;
+        public static float unscaledDeltaTime = 0.02f;
         public static float time;
         public static float fixedDeltaTime = 0.02f;
     }

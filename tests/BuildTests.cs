@@ -115,7 +115,7 @@ public class BuildTests : GameTest
     public void TheCrowbarRemovesTheAimedPart()
     {
         Give("Crowbar");
-        Run("down LookKnob", "move 1670 0", "frames 25", "up", "frames 1");
+        Run("down LookKnob", "move 1670 0", "frames 50", "up", "frames 1");
         Buildable aimed = Parts().Single(p => p.buildingMesh.material.color == Color.green);
         Assert.Equal(Vector3.zero, aimed.transform.position);
         Run("down ActionButton", "up", "frames 1");

@@ -12,9 +12,15 @@ public class MiscTests : GameTest
     [Fact]
     public void OptionsStoreTheSensitivityAndKeepItAfterARestart()
     {
+        Assert.Equal(80, CameraController.instance.rotationSpeedX);
         Run("click OptionsButton", "click SensitivityButton", "slide SliderX 0.5", "slide SliderY 0.25", "click ApplyButton");
         Assert.Equal(60, PlayerPrefs.GetFloat("Sx"));
         Assert.Equal(30, CameraController.instance.rotationSpeedY);
+        Run("click BackButton");
+        NewGame("Alpha");
+        Run("down LookKnob", "move 1870 200", "frames 10");
+        // Sx 60 a second, over the 9 steps after the stick is first read.
+        Assert.Equal(60 * 0.02f * 9, CameraController.instance.transform.eulerAngles.y, 1);
         Host.Reset(dir);
         Scenes.Register();
         Host.Load("Loading");
@@ -46,11 +52,12 @@ public class MiscTests : GameTest
     [Fact]
     public void TheFpsLabelIsColouredAndQuitStopsTheProgram()
     {
-        Run("frames 100");
+        NewGame("Alpha");
+        Run("key Escape", "frames 100");
         var label = Host.Labels().Single();
         Assert.Equal("20.0 ms (50 fps)", label.Key);
         Assert.Equal(Color.green, label.Value);
-        Run("click QuitButton");
+        Run("click MenuButton", "click QuitButton");
         Assert.True(Host.quit);
         Assert.Equal(0, Time.timeScale);
     }

@@ -15,6 +15,8 @@ public class PlayTests : GameTest
     {
         Player.hunger = 57.9f;
         Player.TakeDamage(20);
+        Run("frames 1");
+        Assert.NotEqual(Player.transform.position + CameraController.instance.offset, CameraController.instance.transform.position);
         GameView.instance.PushCommunicat("Hello");
         string look = Run("look");
         Assert.Contains("HPText: \"80%\"", look);
