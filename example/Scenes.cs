@@ -296,7 +296,8 @@ namespace Example
             shark.anim = sharkObject.AddComponent<Animator>();
             shark.navMeshPosition = sharkObject.With<NavMeshAgent>(a => a.speed = 3);
             shark.body = Body(sharkObject, false);
-            shark.collider = Box(sharkObject, Vector3.zero, new Vector3(1, 1, 3), true);
+            // From under the water up to where a held weapon is.
+            shark.collider = Box(sharkObject, new Vector3(0, 0.9f, 0), new Vector3(1, 2.4f, 3), true);
 
             GameObject music = Obj("MusicController");
             music.AddComponent<MusicController>().audioSource = music.AddComponent<AudioSource>();
@@ -426,6 +427,7 @@ namespace Example
             newGame.input.text = "NAME";
             newGame.info = Label("InfoText", newGamePanel.transform, 960, 500, "");
             Click("CreateButton", newGamePanel.transform, 960, 400, newGame.CreateGame);
+            Click("CloseNewGameButton", newGamePanel.transform, 1200, 400, () => newGame.Hide(NewGamePopUp.NAME));
 
             loadGame.saveContenerObject = UI("SaveList", loadGamePanel.transform, 960, 700, 500, 600);
             GameObject saveRow = UI("SaveRow", loadGame.saveContenerObject.transform, 0, 0, 480, 60);

@@ -131,6 +131,25 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void TheSharkGoesRoundTheRaftAndBitesNoOneStandingOnIt()
+    {
+        Shark shark = Host.Objects().Single(o => o.name == "Shark").GetComponent<Shark>();
+        // Once its first roam point is picked, the shark is sent beyond the raft.
+        Run("frames 20");
+        shark.navMeshPosition.SetDestination(new Vector3(0, 0, -20));
+        bool under = false;
+        for (int i = 0; i < 600; i++)
+        {
+            Run("frames 1");
+            Vector3 p = shark.transform.position;
+            under |= p.x > -3 && p.x < 1 && p.z > -3 && p.z < 1;
+        }
+        Assert.False(under);
+        Assert.True(shark.transform.position.z < -3);
+        Assert.Equal(100, Player.HP);
+    }
+
+    [Fact]
     public void TheSticksWalkAndTurnAndTheCameraFollows()
     {
         Run("down MoveKnob", "move 250 400", "frames 50");

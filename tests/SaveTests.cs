@@ -27,6 +27,7 @@ public class SaveTests : GameTest
     public void AnEmptyOrTakenNameMakesNoSave()
     {
         Assert.Contains("InfoText: \"Name can't be empty\"", Run("click NewGameButton", "type NameInput", "click CreateButton", "look"));
+        Assert.Contains("Showing: MenuView\n", Run("click CloseNewGameButton", "look"));
         Assert.False(File.Exists(Path.Combine(dir, "saves.json")));
         NewGame("Alpha");
         Run("key Escape", "click MenuButton");
