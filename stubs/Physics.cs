@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (not Unity's code): plain physics. Box colliders as world boxes,
 // raycasts, rigidbodies that move by their velocity, and trigger and collision messages for the
-// pairs that start or stop overlapping. There is no collision response.
+// pairs that start or stop overlapping. The one collision response: a body that comes down onto a
+// solid collider stops on it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -113,6 +114,7 @@ namespace UnityEngine
         // One fixed step: bodies move, then the pairs that began or stopped overlapping are told.
         internal static void Simulate(float dt)
         {
+            HashSet<(Collider, Collider)> landed = new HashSet<(Collider, Collider)>();
             foreach (Rigidbody rb in Engine.all.OfType<Rigidbody>().ToList())
             {
                 if (rb.isKinematic || !rb.gameObject.activeInHierarchy) continue;
@@ -122,6 +124,7 @@ namespace UnityEngine
                 if ((k & RigidbodyConstraints.FreezePositionY) != 0) rb.velocity.y = 0;
                 if ((k & RigidbodyConstraints.FreezePositionZ) != 0) rb.velocity.z = 0;
                 rb.transform.position += rb.velocity * dt;
+                if (rb.velocity.y < 0) Land(rb, rb.velocity.y * dt, landed);
             }
             List<Collider> live = Live().ToList();
             var boxes = live.Select(c => (c, c.bounds, c.attachedRigidbody)).ToList();
@@ -131,12 +134,33 @@ namespace UnityEngine
                 {
                     var a = boxes[i];
                     var b = boxes[j];
-                    if ((a.Item3 == null && b.Item3 == null) || a.Item3 == b.Item3 || !a.Item2.Intersects(b.Item2)) continue;
+                    if ((a.Item3 == null && b.Item3 == null) || a.Item3 == b.Item3) continue;
+                    if (!a.Item2.Intersects(b.Item2) && !landed.Contains((a.c, b.c)) && !landed.Contains((b.c, a.c))) continue;
                     now.Add((a.c, b.c));
                     if (!touching.Contains((a.c, b.c))) Tell(a.c, b.c, true);
                 }
             foreach (var p in touching.Where(p => !now.Contains(p)).ToList()) Tell(p.Item1, p.Item2, false);
             touching = now;
+        }
+
+        // A body whose solid collider went down through the top of another object's solid collider
+        // in this step is put back on that top, and its fall ends. The pairs count as touching.
+        static void Land(Rigidbody rb, float fall, HashSet<(Collider, Collider)> landed)
+        {
+            List<Collider> solid = Live().Where(c => !c.isTrigger).ToList();
+            float lift = 0;
+            foreach (Collider c in solid.Where(c => c.attachedRigidbody == rb))
+                foreach (Collider o in solid.Where(o => o.attachedRigidbody != rb))
+                {
+                    Bounds a = c.bounds, b = o.bounds;
+                    if (a.min.x >= b.max.x || a.max.x <= b.min.x || a.min.z >= b.max.z || a.max.z <= b.min.z) continue;
+                    if (a.min.y >= b.max.y || a.min.y - fall < b.max.y - 1e-4f) continue;
+                    lift = Math.Max(lift, b.max.y - a.min.y);
+                    landed.Add((c, o));
+                }
+            if (lift == 0) return;
+            rb.transform.position += new Vector3(0, lift, 0);
+            rb.velocity.y = 0;
         }
 
         static void Tell(Collider a, Collider b, bool enter)

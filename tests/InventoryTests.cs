@@ -32,6 +32,13 @@ public class InventoryTests : GameTest
         Assert.Equal("Empty Slot", Bag.GetItem(0, 0).itemName);
         Assert.Equal(ITEM_STATE.GROUND, cup.itemState);
         Assert.Null(cup.transform.parent);
+
+        // It lies on the raft; one dropped over the water sinks and is gone at the sea bottom.
+        Item wet = Give("Cup");
+        Player.transform.position = new Vector3(0, 0, 0.5f);
+        Run("frames 1", "down Slot0_0", "move 960 800", "up", "frames 200");
+        Assert.Equal(0.15f, cup.transform.position.y, 2);
+        Assert.True(wet == null);
     }
 
     [Fact]
