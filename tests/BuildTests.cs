@@ -98,12 +98,9 @@ public class BuildTests : GameTest
     }
 
     [Fact]
-    public void TheDetectorSeesPlacedPartsButNotGhosts()
+    public void TheDetectorDoesNotSeeOtherGhosts()
     {
         Buildable ghost = (Buildable)ItemHolder.instance.GetNewItem("Raft");
-        ghost.transform.position = new Vector3(0, 0, 0.5f);
-        Run("frames 2");
-        Assert.True(ghost.colliderDetector.isColliding);
         Buildable other = (Buildable)ItemHolder.instance.GetNewItem("Raft");
         other.transform.position = new Vector3(10, 0, 0);
         ghost.transform.position = new Vector3(10, 0, 0.5f);

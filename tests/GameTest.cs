@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -20,10 +19,16 @@ public abstract class GameTest : IDisposable
         Directory.CreateDirectory(dir);
         Console.SetOut(output);
         shell = new Shell(output);
+        Boot(boot);
+    }
+
+    // Starts over as the program does: the Loading scene, then, with game, the Game scene.
+    protected void Boot(bool game = true)
+    {
         Host.Reset(dir);
         Scenes.Register();
         Host.Load("Loading");
-        if (!boot) return;
+        if (!game) return;
         Host.Frames(1);
         Host.Load("Game");
         Host.Frames(1);
@@ -58,11 +63,6 @@ public abstract class GameTest : IDisposable
     protected static Buildable[] Parts()
     {
         return MapController.instance.mapObject.GetComponentsInChildren<Buildable>();
-    }
-
-    protected static T Find<T>(string name = null) where T : Component
-    {
-        return Host.Objects().Where(o => name == null || o.name == name).Select(o => o.GetComponent<T>()).First(c => c != null);
     }
 
     public void Dispose()

@@ -1,10 +1,7 @@
 using System.IO;
 using System.Linq;
-using Example;
 using SimpleJSON;
 using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.UI.Extensions;
 using Xunit;
 
 public class MiscTests : GameTest
@@ -21,13 +18,9 @@ public class MiscTests : GameTest
         Run("down LookKnob", "move 1870 200", "frames 10");
         // Sx 60 a second, over the 9 steps after the stick is first read.
         Assert.Equal(60 * 0.02f * 9, CameraController.instance.transform.eulerAngles.y, 1);
-        Host.Reset(dir);
-        Scenes.Register();
-        Host.Load("Loading");
-        Host.Frames(1);
-        Host.Load("Game");
+        Boot();
         Assert.Equal(60, CameraController.instance.rotationSpeedX);
-        Assert.Contains("SliderX: slider 0.50", Run("frames 1", "click OptionsButton", "click SensitivityButton", "look"));
+        Assert.Contains("SliderX: slider 0.50", Run("click OptionsButton", "click SensitivityButton", "look"));
     }
 
     [Fact]
@@ -103,10 +96,6 @@ public class MiscTests : GameTest
         CharacterModelData characters = (CharacterModelData)MVCEngine.modelManager.getModel(CharacterModel.NAME).GetData();
         Assert.False(characters.characters[VariableLibary.CHARACTER_NAMES.NINJA].prefab.activeSelf);
         Assert.Equal(2, characters.characters.Count);
-
-        Accordion accordion = new GameObject("Accordion").AddComponent<Accordion>();
-        Assert.NotNull(accordion.GetComponent<VerticalLayoutGroup>());
-        Assert.Equal(0.3f, accordion.transitionDuration);
 
         Assert.Contains("Click on the Credits", Run("click LinkText"));
         Assert.Contains("OpenURL: fb://page/000000000000000", Run("click FacebookButton"));

@@ -9,6 +9,7 @@ public class SaveTests : GameTest
     [Fact]
     public void NewGameWritesTheSaveAndStartsOnTheRaft()
     {
+        Player.transform.position = new Vector3(3, 0, 3);
         string look = NewGame("Alpha") + Run("look");
         Assert.True(File.Exists(Path.Combine(dir, "Alpha.json")));
         Assert.Equal("Alpha", JSON.Parse(Read("saves.json"))["0"].Value);
