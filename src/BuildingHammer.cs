@@ -25,6 +25,10 @@ public class BuildingHammer : ActionItem
     /// </summary>
     void Place()
     {
+        // A ghost destroyed on leaving the raft is skipped here too, as FixedUpdate skips it.
+        if (currentBuildingObject == null)
+            return;
+
         currentBuildingObject.currentState = BUILDABLE_STATE.PLACED;        
        
         if (currentBuildingObject.currentState == BUILDABLE_STATE.PLACED)

@@ -50,6 +50,19 @@ public class BuildTests : GameTest
     }
 
     [Fact]
+    public void NothingIsPlacedOrPaidForOnceTheGhostIsGone()
+    {
+        Give("Hammer");
+        for (int i = 0; i < 4; i++) Give("WoodPile");
+        Run("frames 2", "down ActionButton", "up", "frames 2");
+        Assert.Equal(BUILDABLE_STATE.FREE, Ghost().currentState);
+        Player.transform.position = new Vector3(0, 0, 5);
+        Run("frames 2", "down ActionButton", "up", "frames 2");
+        Assert.Equal(2, Inventory.instance.GetItem(0, 1).stackAmount);
+        Assert.Equal("5", JSON.Parse(Read("Alpha.json"))["Count"].Value);
+    }
+
+    [Fact]
     public void PickedPartsRotateAndStackOnTop()
     {
         Give("Hammer");
