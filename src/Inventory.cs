@@ -59,8 +59,8 @@ public class Inventory : Serializable
 
     /// <summary>
     /// Stacks the item's whole stack onto a cell of the same name when that stack has room for it,
-    /// and the picked object goes; else it fills the first empty cell, column by column. A full grid leaves the
-    /// item where it is.
+    /// and the picked object goes; else it fills the first empty cell, column by column. A full
+    /// grid leaves the item where it is.
     /// </summary>
     public void AddItemToInventory(Item item)
     {

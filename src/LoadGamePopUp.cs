@@ -79,8 +79,8 @@ public class LoadGamePopUp : PopUp
                 createdSaveInfoPrefab.Add(SaveGameManager.instance.availableSaves[i], go);
             }
         }
-        // Loops over a copy because entries are removed during the loop, as DeleteSave does, so
-        // the add step above remakes the row of a save made again under that name.
+        // Loops over a copy because entries are removed during the loop. The key goes, as in
+        // DeleteSave, so the add step above remakes the row of a save made again under that name.
         foreach (KeyValuePair<string, GameObject> kvp in new List<KeyValuePair<string, GameObject>>(createdSaveInfoPrefab))
         {
             if (!SaveGameManager.instance.availableSaves.Contains(kvp.Key))

@@ -23,7 +23,7 @@ namespace UnityEngine.AI
 
     public class NavMeshObstacle : Behaviour { }
 
-    // A flat box on x and z, kept a little apart from by the corners an agent goes round.
+    // A flat box on x and z. The corners an agent goes round lie a small gap outside it.
     struct Block
     {
         const float gap = 0.01f;
