@@ -197,8 +197,10 @@ namespace Example
 
         static void Game()
         {
-            // The saves come first: their Start begins (or loads) a game before the controller
-            // turns to the menu, and before the camera takes the player's held item.
+            // The build controller, then the saves: their Start begins (or loads) a game once the
+            // parts are listed, before the controller turns to the menu, and before the camera
+            // takes the player's held item.
+            BuildController build = Obj("BuildController").AddComponent<BuildController>();
             Obj("SaveGameManager").AddComponent<SaveGameManager>();
 
             // The world.
@@ -269,7 +271,6 @@ namespace Example
                 w.timeBeetwenSpawn = 4;
             });
             Obj("Inventory").With<Inventory>(i => i.inventoryParentObject = Obj("InventoryItems").transform);
-            BuildController build = Obj("BuildController").AddComponent<BuildController>();
 
             // The player, the camera and the shark.
             GameObject playerObject = Obj("Player");

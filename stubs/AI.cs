@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (not Unity's code): a plain navmesh. The whole water is the mesh,
 // flat at each agent's own height, less the flat (x, z) boxes of the enabled obstacles' colliders;
-// an agent goes straight to its destination at its speed, and round the corners of a box in its way.
+// an agent goes straight to its destination at its speed, or by the shortest way round the boxes'
+// corners.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -111,17 +112,30 @@ namespace UnityEngine.AI
             return true;
         }
 
-        // The next point on the way: the destination, or the corner of the nearest box in the way
-        // that is in sight and gives the shortest way round. The agent's own box grows the boxes.
+        // The next point on the way: the first point of the shortest way to the destination through
+        // the corners of the boxes, on legs that enter no box. The agent's own box grows the boxes.
         Vector3 Next(Vector3 p)
         {
             BoxCollider own = GetComponent<BoxCollider>();
             List<Block> blocks = Block.All(own == null ? 0 : Mathf.Max(own.size.x, own.size.z) / 2).Where(b => !b.Holds(p)).ToList();
             Vector3 target = Block.Out(blocks, new Vector3(destination.x, p.y, destination.z));
-            List<Block> inWay = blocks.Where(b => b.Enters(p, target) >= 0).OrderBy(b => b.Enters(p, target)).ToList();
-            if (inWay.Count == 0) return target;
-            return inWay[0].Corners(p.y).Where(c => (c - p).magnitude > 1e-3f && blocks.All(b => b.Enters(p, c) < 0))
-                .OrderBy(c => (c - p).magnitude + (target - c).magnitude).DefaultIfEmpty(p).First();
+            System.Func<Vector3, Vector3, bool> clear = (a, c) => blocks.All(b => b.Enters(a, c) < 0);
+            if (clear(p, target)) return target;
+            // Each point's way to the target, shortest first (Dijkstra from the target).
+            List<Vector3> points = blocks.SelectMany(b => b.Corners(p.y)).Where(c => !blocks.Any(b => b.Holds(c))).Prepend(target).ToList();
+            float[] way = points.Select(c => float.MaxValue).ToArray();
+            way[0] = 0;
+            List<int> left = Enumerable.Range(0, points.Count).ToList();
+            while (left.Count > 0)
+            {
+                int i = left.OrderBy(k => way[k]).First();
+                left.Remove(i);
+                if (way[i] == float.MaxValue) break;
+                foreach (int k in left.Where(k => clear(points[i], points[k])))
+                    way[k] = Mathf.Min(way[k], way[i] + (points[k] - points[i]).magnitude);
+            }
+            return Enumerable.Range(0, points.Count).Where(k => way[k] < float.MaxValue && (points[k] - p).magnitude > 1e-3f && clear(p, points[k]))
+                .OrderBy(k => (points[k] - p).magnitude + way[k]).Select(k => points[k]).DefaultIfEmpty(p).First();
         }
 
         internal static void Step(float dt)

@@ -50,6 +50,17 @@ public class BuildTests : GameTest
     }
 
     [Fact]
+    public void AGameLoadedAtTheStartWithTheHammerHeldListsEveryPart()
+    {
+        Give("Hammer");
+        Run("key Escape");
+        Boot();
+        Assert.Contains("Showing: GameView, BuildingPopUp", Run("click LoadGameButton", "click SaveRow(Clone)", "click LoadButton", "frames 2", "look"));
+        Assert.Equal(new[] { "Raft", "Fillar", "CampFire" }, Host.Objects().Where(o => o.name == "BuildRow(Clone)" && o.activeInHierarchy)
+            .Select(o => o.GetComponent<ScrollItemBuildable>().itemName_str));
+    }
+
+    [Fact]
     public void NothingIsPlacedOrPaidForOnceTheGhostIsGone()
     {
         Give("Hammer");

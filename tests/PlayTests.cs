@@ -150,6 +150,15 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void TheSharkGoesOnRoundACornerOfTheRaftToThePlayerInTheWater()
+    {
+        Host.Objects().Single(o => o.name == "Shark").transform.position = new Vector3(23.9f, -0.3f, -26.9f);
+        Player.transform.position = new Vector3(-2.3f, 0, 2.6f);
+        Run("frames 1500");
+        Assert.True(Player.HP < 100);
+    }
+
+    [Fact]
     public void TheSticksWalkAndTurnAndTheCameraFollows()
     {
         Run("down MoveKnob", "move 250 400", "frames 50");
