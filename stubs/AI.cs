@@ -130,7 +130,6 @@ namespace UnityEngine.AI
             {
                 int i = left.OrderBy(k => way[k]).First();
                 left.Remove(i);
-                if (way[i] == float.MaxValue) break;
                 foreach (int k in left.Where(k => clear(points[i], points[k])))
                     way[k] = Mathf.Min(way[k], way[i] + (points[k] - points[i]).magnitude);
             }
