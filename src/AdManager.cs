@@ -22,15 +22,17 @@ public class AdManager : MonoBehaviour
 
     void Awake()
     {
-        // isLoaded is per instance, so this check always passes on a fresh component. Each new
-        // AdManager takes over the static instance and loads both ads.
-        if(!isLoaded)
+        // Only the first AdManager loads the ads and stays across scenes; a later one, from a scene
+        // loaded again or another scene, is destroyed.
+        if(instance == null)
         {
             isLoaded = true;
             instance = this;
             LoadBanner();
             DontDestroyOnLoad(this.gameObject);
         }
+        else
+            Destroy(this.gameObject);
         
     }
 

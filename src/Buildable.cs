@@ -133,7 +133,7 @@ public class Buildable : Item
         {
             node[n.ToString() + "ItemName"] = itemName;
             node[n.ToString()] = uniqueID;
-            node[n.ToString() + "Position"] = transform.position.ToString("G4");
+            node[n.ToString() + "Position"] = transform.position.ToString("R");
             node[n.ToString() + "Rotation"] = transform.rotation.eulerAngles.ToString();
         }
     }

@@ -39,6 +39,13 @@ public class BuildingColliderDetector : MonoBehaviour
             isColliding = false;
     }
 
+    void FixedUpdate()
+    {
+        // A part destroyed while it overlaps sends no exit, so it is dropped here.
+        if (isCollidingObject.RemoveAll(c => c == null) > 0 && isCollidingObject.Count == 0)
+            isColliding = false;
+    }
+
     public void Disable()
     {
         this.gameObject.SetActive(false);

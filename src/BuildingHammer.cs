@@ -100,6 +100,10 @@ public class BuildingHammer : ActionItem
         var playerPos = PlayerBehaviour.instance.transform.position;
         var playerForw = PlayerBehaviour.instance.transform.forward;
 
+        // A ghost destroyed below is spawned again once the held hammer is back on a raft in play.
+        if (currentBuildingObject == null && itemState == ITEM_STATE.HAND && PlayerBehaviour.instance.currentRaft != null && GameController.instance.gameState == GAME_STATE.GAME)
+            OnActive();
+
         if(currentBuildingObject != null && PlayerBehaviour.instance.currentRaft != null && GameController.instance.gameState == GAME_STATE.GAME)
         {
            // Raft-dependent sizes are cached only when the player moves onto a different raft.
@@ -318,8 +322,8 @@ public class BuildingHammer : ActionItem
         }
         else
         {
-            // Leaving the raft or game state destroys the ghost; the field is kept, so later
-            // frames skip it until OnActive runs again.
+            // Leaving the raft or game state destroys the ghost; later frames skip it until the
+            // check above spawns it again.
             if (currentBuildingObject != null)
                 GameObject.Destroy(currentBuildingObject.gameObject);       
         }

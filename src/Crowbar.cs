@@ -38,7 +38,13 @@ public class Crowbar : ActionItem
                   selectedObject = tmpBuildable;                 
                   selectedObject.buildingMesh.material.color = Color.green;
                 }
+                // Aimed at nothing buildable, or at nothing at all below: the highlight goes, so the
+                // action removes nothing.
+                else
+                    OnDeActive();
             }
+            else
+                OnDeActive();
         }        
     }
 

@@ -50,6 +50,7 @@ public class Food : ActionItem
 				itemMeshRenderer.material.color = Color.white;
 				itemMeshRenderer.material.SetTexture( "_MainTex", rawTexture );
 			}
+			_cookState = value;
 			
 		}
 	}

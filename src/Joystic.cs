@@ -45,6 +45,8 @@ public class Joystic : MonoBehaviour
             Vector2 v;
             Vector3 t = Input.GetTouch(stic.touchID).position;
             RectTransformUtility.ScreenPointToLocalPointInRectangle(myCanvas.transform as RectTransform, t, myCanvas.worldCamera, out v);
+            // The knob goes to the target first, so the check below measures where it would be.
+            stic.transform.position = myCanvas.transform.TransformPoint(v);
             if (Vector2.Distance(startPos, stic.transform.localPosition) < Screen.width / radius)
             {
                 stic.transform.position = myCanvas.transform.TransformPoint(v);

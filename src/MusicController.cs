@@ -23,8 +23,8 @@ public class MusicController : MonoBehaviour
         }
         set
         {
-            // Only MENU is handled, and the value is never saved, so the getter always returns the
-            // default.
+            // Only MENU is handled; the value is kept for the getter.
+            _musicState = value;
             if (value == MUSIC_STATE.MENU)
                 PlayRandom("Menu");
         }

@@ -191,7 +191,7 @@ public class PlayerBehaviour : CharacterBehaviour
         node["PlayerHP"] = HP.ToString();
         node["PlayerHunger"] = hunger.ToString(CultureInfo.InvariantCulture);
         node["PlayerThirst"] = thirst.ToString(CultureInfo.InvariantCulture);
-        node["PlayerPosition"] = transform.position.ToString("G4");
+        node["PlayerPosition"] = transform.position.ToString("R");
     }
 
     public override void Deserialize(JSONNode data)

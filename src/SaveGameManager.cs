@@ -112,8 +112,12 @@ public class SaveGameManager : MonoBehaviour
             }
             Saver.DeleteFile(name);
             Saver.save(jsonManagerClass.ToString(), "saves", "json");
-            this.currentSaveName = "empty";
-            PlayerPrefs.SetString("CurrentSave", "empty");
+            // Another slot's deletion leaves the current save as it is.
+            if (name == currentSaveName)
+            {
+                this.currentSaveName = "empty";
+                PlayerPrefs.SetString("CurrentSave", "empty");
+            }
         }
 
     }
@@ -187,7 +191,9 @@ public class SaveGameManager : MonoBehaviour
         {
 
             serializableObjects.Remove(k.uniqueID);
-            count--;
+            // count tallies generated ids only, so a static-id object leaves it as it is.
+            if (!k.hasStaticID)
+                count--;
             // Removing an object rewrites the current save straight away.
             Save();
         }

@@ -98,11 +98,11 @@ public class Shark : CharacterBehaviour
                 {
                     anim.SetTrigger("Attack");
                     hasAttacked = true;
-                    // Deals 20 damage, then repeats every 1.6 s while the player stays within
-                    // range.
+                    // Deals 20 damage, then repeats every timeBeetwenAttack seconds while the
+                    // player stays within range.
                     PlayerBehaviour.instance.TakeDamage(20);
 
-                    yield return new WaitForSeconds(1.6f);
+                    yield return new WaitForSeconds(timeBeetwenAttack);
 
                     hasAttacked = false;
                     StartCoroutine(AttackTarget());

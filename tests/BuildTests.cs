@@ -71,6 +71,10 @@ public class BuildTests : GameTest
         Run("frames 2", "down ActionButton", "up", "frames 2");
         Assert.Equal(2, Inventory.instance.GetItem(0, 1).stackAmount);
         Assert.Equal("5", JSON.Parse(Read("Alpha.json"))["Count"].Value);
+        // Back on the raft, a ghost is there again and the part is placed.
+        Player.transform.position = Vector3.zero;
+        Run("frames 2", "down ActionButton", "up", "frames 2");
+        Assert.Equal("6", JSON.Parse(Read("Alpha.json"))["Count"].Value);
     }
 
     [Fact]
@@ -139,6 +143,11 @@ public class BuildTests : GameTest
         Run("down LookKnob", "move 1670 0", "frames 50", "up", "frames 1");
         Buildable aimed = Parts().Single(p => p.buildingMesh.material.color == Color.green);
         Assert.Equal(Vector3.zero, aimed.transform.position);
+        // Looking away at the sky drops the highlight, and the action removes nothing.
+        Run("down LookKnob", "move 1670 1080", "frames 100", "up", "frames 1", "down ActionButton", "up", "frames 1");
+        Assert.Equal(aimed.startColor, aimed.buildingMesh.material.color);
+        Assert.Equal(4, Parts().Length);
+        Run("down LookKnob", "move 1670 0", "frames 100", "up", "frames 1");
         Run("down ActionButton", "up", "frames 1");
         Assert.True(aimed == null);
         Assert.Equal(3, Parts().Length);

@@ -40,6 +40,9 @@ public class MiscTests : GameTest
         string pauses = Run("key Escape", "click ContinueButton", "key Escape", "click ContinueButton", "key Escape");
         Assert.Equal(3, pauses.Split("YOUR_MENU_INTERSTITIAL_AD_UNIT_ID").Length);
         Assert.DoesNotContain("INGAME", Run("click MenuButton", "frames 100"));
+        Host.Load("Loading");
+        Host.Frames(1);
+        Assert.Single(Host.Objects(), o => o.GetComponent<AdManager>() != null);
     }
 
     [Fact]
@@ -84,6 +87,7 @@ public class MiscTests : GameTest
         Assert.Equal("d", node["b"]["c"].Value);
         Assert.Equal("{\"a\":[ \"1\", \"x\\\"y\\n\" ], \"b\":{\"c\":\"d\"}}", node.ToString());
         Assert.True(node["missing"] == null);
+        Assert.Equal("d", JSON.Parse(JSON.Parse("{\"b\\\"\":\"d\"}").ToJSON(0))["b\""].Value);
 
         Camera camera = Camera.main;
         GameObject box = new GameObject("Box");

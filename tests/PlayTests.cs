@@ -58,6 +58,7 @@ public class PlayTests : GameTest
         Assert.Equal("RawFish", fish.itemImage.name);
         Run("frames 60", "down Slot0_1", "move CampFire(Clone)", "up");
         Assert.Equal("CookedFish", fish.itemImage.name);
+        Assert.Equal(COOKABLE_STATE.COOKED, fish.cookState);
         Assert.Same(fish, Inventory.instance.GetItem(0, 0));
         Player.hunger = 50;
         Run("down Slot0_0", "up", "down ActionButton", "up", "frames 1");

@@ -46,6 +46,9 @@ public class SaveTests : GameTest
         Assert.Equal("{\"0\":\"c\", \"1\":\"a\", \"2\":\"b\", \"count\":\"3\"}", Read("saves.json").Trim());
         saves.DeleteSave("a");
         Assert.Equal("{\"count\":\"2\", \"0\":\"b\", \"1\":\"c\"}", Read("saves.json").Trim());
+        Assert.Equal("c", saves.currentSaveName);
+        Assert.Equal("c", PlayerPrefs.GetString("CurrentSave"));
+        saves.DeleteSave("c");
         Assert.Equal("empty", saves.currentSaveName);
         Assert.Equal("empty", PlayerPrefs.GetString("CurrentSave"));
     }
@@ -105,6 +108,9 @@ public class SaveTests : GameTest
         Run("key Escape", "click MenuButton", "click LoadGameButton", "click SaveRow(Clone)", "click LoadButton", "frames 1");
         Assert.Equal(5, Parts().Length);
         Assert.Contains(Parts(), p => p.itemName == "Fillar");
+        // The counter tallies generated ids only: a static-id object leaving keeps every part.
+        SaveGameManager.instance.RemoveSerializableObject(Player);
+        Assert.Equal("5", JSON.Parse(Read("Alpha.json"))["Count"].Value);
     }
 
     [Fact]
