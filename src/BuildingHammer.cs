@@ -46,7 +46,7 @@ public class BuildingHammer : ActionItem
         {            
             // Layer 2 is Unity's Ignore Raycast layer, so the ghost never blocks the placement
             // raycasts aimed through it.
-            currentBuildingObject = (Buildable)GameObject.Instantiate(buildingObjectPrefab);
+            currentBuildingObject = GameObject.Instantiate(buildingObjectPrefab);
            
             currentBuildingObject.gameObject.layer = 2;            
             currentBuildingObject.gameObject.SetActive(true);

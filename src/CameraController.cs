@@ -27,7 +27,7 @@ public class CameraController : MonoBehaviour
 
             // The FPS offset sets the camera at eye height on the target, and a held item moves to
             // the camera hand.
-            if ((int)value == (int)CAMERA_MODE.FPS)
+            if (value == CAMERA_MODE.FPS)
             {
                 this.offset = new Vector3(0, 1.6f, 0);
                 // Only an item in the hand is moved, and it is snapped to its new parent's origin.
@@ -90,7 +90,7 @@ public class CameraController : MonoBehaviour
             // Moves at most `speed` units per physics step toward the target plus offset.
             this.transform.position = Vector3.MoveTowards(this.transform.position, this.target.transform.position + this.offset, this.speed);
             //************** FPS Logic *************//
-            if ((int)currentCamMode == (int)CAMERA_MODE.FPS)
+            if (currentCamMode == CAMERA_MODE.FPS)
             {
                 float dy = PlayerBehaviour.instance.rotationJoyistic.vertical;
                 // The vertical stick scales by rotationSpeedY and the horizontal by

@@ -35,7 +35,7 @@ public class MusicController : MonoBehaviour
         for(int i = 0; i < transform.childCount; i++)
         {
             // Every child must have a MusicClip, or reading place_id throws.
-            MusicClip script = transform.GetChild(i).GetComponent<MusicClip>() as MusicClip;
+            MusicClip script = transform.GetChild(i).GetComponent<MusicClip>();
             if (music.ContainsKey(script.place_id))
             {
                 music[script.place_id].Add(script);

@@ -11,7 +11,7 @@ public class PlayerModel : Model
 
     public override bool LoadFromDataBase(string data)
     {
-        JSONNode d = JSONNode.Parse(data as string);
+        JSONNode d = JSONNode.Parse(data);
         PlayerModelData pmd = GetData() as PlayerModelData;
         // A missing key still passes here. AsInt then yields 0 for money and level.
         if (d != null && d != "{}")

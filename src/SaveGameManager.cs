@@ -46,8 +46,7 @@ public class SaveGameManager : MonoBehaviour
     void LoadSaveManager()
     {
         string jsonString = Saver.load("saves", "json");
-        JSONNode tmpNode = new JSONClass();
-        tmpNode = JSON.Parse(jsonString);
+        JSONNode tmpNode = JSON.Parse(jsonString);
 
         // A missing or non-positive count means no saves, so the stored current save is reset to
         // "empty".
@@ -62,7 +61,7 @@ public class SaveGameManager : MonoBehaviour
             for (int i = 0; i < savesCount; i++)
             {
                 // Slot names are stored under keys "0" to "count-1" next to the "count" key.
-                availableSaves.Add((string)tmpNode[i.ToString()]);
+                availableSaves.Add(tmpNode[i.ToString()]);
             }
             // The current save name is only read back when at least one save exists.
             currentSaveName = PlayerPrefs.GetString("CurrentSave");
@@ -241,8 +240,7 @@ public class SaveGameManager : MonoBehaviour
     public void DeserializeObjects()
     {
         string jsonString = Saver.load(currentSaveName, "json");
-        JSONNode tmpNode = new JSONClass();
-        tmpNode = JSON.Parse(jsonString);
+        JSONNode tmpNode = JSON.Parse(jsonString);
 
         // Static-id objects are restored in place, while indexed entries are rebuilt as new item
         // instances.
