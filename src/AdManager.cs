@@ -28,7 +28,7 @@ public class AdManager : MonoBehaviour
         {
             isLoaded = true;
             instance = this;
-            LoadBanner();
+            LoadInterstitials();
             DontDestroyOnLoad(this.gameObject);
         }
         else
@@ -41,7 +41,7 @@ public class AdManager : MonoBehaviour
         instance = this;
     }
 
-    public void LoadBanner()
+    public void LoadInterstitials()
     {
         interstitial = new InterstitialAd(adInterstitial);
         interstitialInGame = new InterstitialAd(adInterstitialInGame);

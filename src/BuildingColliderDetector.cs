@@ -9,7 +9,7 @@ public class BuildingColliderDetector : MonoBehaviour
 {
     public bool isColliding;
 
-    List<Collider> isCollidingObject = new List<Collider>();
+    List<Collider> collidingObjects = new List<Collider>();
 
     public void OnTriggerEnter(Collider coll)
     {
@@ -17,9 +17,9 @@ public class BuildingColliderDetector : MonoBehaviour
 
         // Water, ghost previews and parts whose uniqueID is "id" are ignored; each collider is
         // listed once.
-        if (tmpbase != null && tmpbase.baseObject.GetComponent<Buildable>() != null && !isCollidingObject.Contains(coll) && coll.gameObject.tag != "Water" && coll.gameObject.tag != "GhostBuild" && (tmpbase.baseObject.GetComponent<Buildable>().uniqueID != "id"))
+        if (tmpbase != null && tmpbase.baseObject.GetComponent<Buildable>() != null && !collidingObjects.Contains(coll) && coll.gameObject.tag != "Water" && coll.gameObject.tag != "GhostBuild" && (tmpbase.baseObject.GetComponent<Buildable>().uniqueID != "id"))
         {
-            isCollidingObject.Add(coll);
+            collidingObjects.Add(coll);
             isColliding = true;
         }
     }
@@ -31,18 +31,18 @@ public class BuildingColliderDetector : MonoBehaviour
 
     public void OnTriggerExit(Collider coll)
     {
-        if (isCollidingObject.Contains(coll))
-            isCollidingObject.Remove(coll);
+        if (collidingObjects.Contains(coll))
+            collidingObjects.Remove(coll);
 
         // Clears the flag only after all overlaps have left.
-        if (isCollidingObject.Count == 0)
+        if (collidingObjects.Count == 0)
             isColliding = false;
     }
 
     void FixedUpdate()
     {
         // A part destroyed while it overlaps sends no exit, so it is dropped here.
-        if (isCollidingObject.RemoveAll(c => c == null) > 0 && isCollidingObject.Count == 0)
+        if (collidingObjects.RemoveAll(c => c == null) > 0 && collidingObjects.Count == 0)
             isColliding = false;
     }
 

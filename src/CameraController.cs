@@ -97,8 +97,8 @@ public class CameraController : MonoBehaviour
                 // rotationSpeedX. The 0.02 factor matches the default physics step.
                 y -= dy * rotationSpeedY * 0.02f;
                 
-                float xx = PlayerBehaviour.instance.rotationJoyistic.horizontal;
-                x += xx * rotationSpeedX * 0.02f;
+                float dx = PlayerBehaviour.instance.rotationJoyistic.horizontal;
+                x += dx * rotationSpeedX * 0.02f;
 
                 // Pitch is held between -90 and 60 degrees. Yaw is left unbounded.
                 y = ClampAngle(y, yMinLimit, yMaxLimit);

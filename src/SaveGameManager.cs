@@ -262,9 +262,9 @@ public class SaveGameManager : MonoBehaviour
             // Entries named "Empty Slot" are skipped and create no object.
             if (tmpNode[i.ToString() + "ItemName"].Value != "Empty Slot")
             {
-                Serializable Item = ItemHolder.instance.GetNewItem(tmpNode[i.ToString() + "ItemName"]);
-                MapController.instance.AddObjectOnMap(Item.transform);
-                Item.Deserialize(tmpNode, i);
+                Serializable item = ItemHolder.instance.GetNewItem(tmpNode[i.ToString() + "ItemName"]);
+                MapController.instance.AddObjectOnMap(item.transform);
+                item.Deserialize(tmpNode, i);
             }
 
         }
