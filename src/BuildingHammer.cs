@@ -59,7 +59,7 @@ public class BuildingHammer : ActionItem
             currentBuildingObject.currentState = BUILDABLE_STATE.OCCUPED;          
         }
 
-        MVCEngine.popManager.showPopUp("BuildingPopUp");
+        MVCEngine.popManager.showPopUp(BuildingPopUp.NAME);
     }
 
     public override void OnDeActive()
@@ -67,7 +67,7 @@ public class BuildingHammer : ActionItem
         if(currentBuildingObject != null) GameObject.Destroy(currentBuildingObject.gameObject);
         currentBuildingObject = null;
 
-        MVCEngine.popManager.hidePopUp("BuildingPopUp");
+        MVCEngine.popManager.hidePopUp(BuildingPopUp.NAME);
     }
 
     public override void OnAction()

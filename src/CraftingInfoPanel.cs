@@ -31,7 +31,7 @@ public class CraftingInfoPanel : MonoBehaviour
     public void InitializePanel()
     {
         craftButton.interactable = false;
-        DisplayCraftInfo(ItemHolder.instance.GetItem("Empty Slot"));
+        DisplayCraftInfo(ItemHolder.instance.GetItem(Inventory.EMPTY_SLOT));
     }
 
     public void DisplayCraftInfo(Item item)

@@ -26,13 +26,13 @@ public class GameController : Controller
             {
                 AdManager.instance.StopShowingInGameAd();
                 WaterItemSpawner.instance.StopSpawning();
-                MVCEngine.viewManager.showViewAndHideOthers("MenuView");
+                MVCEngine.viewManager.showViewAndHideOthers(MenuView.NAME);
                 UnPause();
             }
             else if (value == GAME_STATE.DEAD)
             {
                 AdManager.instance.StopShowingInGameAd();
-                MVCEngine.popManager.showPopUpAndHideOthers("DeadPopUp");
+                MVCEngine.popManager.showPopUpAndHideOthers(DeadPopUp.NAME);
                 WaterItemSpawner.instance.StopSpawning();
                 // Dying removes the current save, so a run cannot be reloaded after death.
                 SaveGameManager.instance.DeleteSave();
@@ -41,7 +41,7 @@ public class GameController : Controller
             else if (value == GAME_STATE.GAME)
             {
                 AdManager.instance.ShowInGameAd();
-                MVCEngine.viewManager.showViewAndHideOthers("GameView");
+                MVCEngine.viewManager.showViewAndHideOthers(GameView.NAME);
                 // The map is cleared before the start raft is spawned so old pieces don't stay
                 // under the new ones.
                 MapController.instance.ClearMap();
@@ -104,7 +104,7 @@ public class GameController : Controller
 
     public void PauseGame()
     {
-        MVCEngine.popManager.showPopUpAndHideOthers("PausePopUp");
+        MVCEngine.popManager.showPopUpAndHideOthers(PausePopUp.NAME);
         Time.timeScale = 0;
         // Saves on each pause, including an Escape press during play.
         SaveGameManager.instance.Save();

@@ -50,7 +50,7 @@ public class Interactive : Buildable
         }
         else
         {
-            itemToReturn = ItemHolder.instance.GetNewItem("Empty Slot");
+            itemToReturn = ItemHolder.instance.GetNewItem(Inventory.EMPTY_SLOT);
         }
 
         return itemToReturn;

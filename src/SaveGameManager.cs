@@ -260,7 +260,7 @@ public class SaveGameManager : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             // Entries named "Empty Slot" are skipped and create no object.
-            if (tmpNode[i.ToString() + "ItemName"].Value != "Empty Slot")
+            if (tmpNode[i.ToString() + "ItemName"].Value != Inventory.EMPTY_SLOT)
             {
                 Serializable item = ItemHolder.instance.GetNewItem(tmpNode[i.ToString() + "ItemName"]);
                 MapController.instance.AddObjectOnMap(item.transform);

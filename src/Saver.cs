@@ -29,7 +29,7 @@ public class Saver
     public static string load(string fileName, string fileExtension = "json")
     {
         string pathToFile = (Application.persistentDataPath + "/" + fileName + "." + fileExtension);
-        string data = "{}";
+        string data = EMPTY;
 
         if (File.Exists(pathToFile))
         {
@@ -44,7 +44,7 @@ public class Saver
 
     public static string loadFromPath(string filePath)
     {
-        string data = "{}";
+        string data = EMPTY;
 
         if (File.Exists(filePath))
         {

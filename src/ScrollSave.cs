@@ -26,7 +26,7 @@ public class ScrollSave : MonoBehaviour {
         // The pop-up registered as "LoadGamePopUp" must be of type LoadGamePopUp. The save is
         // chosen by its displayed text. This does not deselect the other entries.
         GetComponent<Image>().color = Color.green;
-        ((LoadGamePopUp)MVCEngine.popManager.getPopUp("LoadGamePopUp")).SelectSave(itemName.text);
+        ((LoadGamePopUp)MVCEngine.popManager.getPopUp(LoadGamePopUp.NAME)).SelectSave(itemName.text);
     }
 
     public void Deselect()

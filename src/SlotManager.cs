@@ -107,18 +107,18 @@ public class SlotManager : MonoBehaviour
         if (!isOpen)
         {
             isOpen = true;
-            MVCEngine.popManager.showPopUp("InventoryPopUp");
+            MVCEngine.popManager.showPopUp(InventoryPopUp.NAME);
         }
         else
         {
             isOpen = false;
-            MVCEngine.popManager.hidePopUp("InventoryPopUp");
+            MVCEngine.popManager.hidePopUp(InventoryPopUp.NAME);
         }
 
     }
     public void CloseInventory()
     {
-        MVCEngine.popManager.hidePopUp("InventoryPopUp");
+        MVCEngine.popManager.hidePopUp(InventoryPopUp.NAME);
     }
 
 }
